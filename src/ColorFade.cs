@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class ColorFade : MonoBehaviour {
+	tk2dTextMesh _sprite;
+	bool _able;
+	bool _turnA;
+	Color _ctemp;
+	void Awake () {
+		_sprite = GetComponent<tk2dTextMesh>();
+		_ctemp = _sprite.color;
+		_able = true;
+	}
+	/// <summary>
+	/// Alpha pulses between about 0.3 and 1 in 0.02 steps per frame, so the pulse speed depends on
+	/// frame rate.
+	/// </summary>
+	void Update () {
+		if (_able){
+		if (_sprite.color.a>0.3f && _turnA){
+			_ctemp.a = _sprite.color.a;
+			_ctemp.a-=0.02f;
+			_sprite.color = _ctemp;
+		}else{
+			_turnA = false;
+		}
+		if (_sprite.color.a<0.99f && !_turnA){
+			_ctemp.a = _sprite.color.a;
+			_ctemp.a+=0.02f;
+			_sprite.color = _ctemp;
+		}else{
+			_turnA = true;
+		}
+		}
+
+	}
+}
