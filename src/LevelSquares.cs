@@ -1,10 +1,5 @@
 using UnityEngine;
 
-public class basic_square{
-    public int type{get;set;}
-	public float x{get;set;}
-	public float y{get;set;}
-}
 /// <summary>
 /// star_2 is the three-star move limit; star_1 is the two-star limit and also the starting move
 /// count.
