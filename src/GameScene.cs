@@ -103,7 +103,9 @@ public static class GameScene {
 		// The board and its pools.
 		GameObject board = Panel("gaming_panel", Obj("board", null, 0, 0, 0));
 		Obj("all_squares", null, 0, 0, 0).tag = "all_squares";
-		Box(Obj("catcher", null, 0, -30, 0), 100, 1);
+		GameObject catcher = Obj("catcher", null, 0, -30, 0);
+		catcher.layer = 10;
+		Box(catcher, 100, 1);
 		LevelProduct product = Obj("level_product", null, 0, 0, 0).AddComponent<LevelProduct>();
 		product.gameObject.AddComponent<LoadXml>();
 		product.normal_square = Block("square", "Square", 10, 0).transform;

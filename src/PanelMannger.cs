@@ -26,7 +26,7 @@ public class PanelMannger : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows mainPanel with a short scale-in, then calls scaleOnCompelete.
+	/// Shows mainPanel with a short scale-in (from a little larger, so that nothing on it comes closer), then calls scaleOnCompelete.
 	/// </summary>
 	public void Excute(){
 		Stop();
@@ -48,7 +48,7 @@ public class PanelMannger : MonoBehaviour {
 
 	IEnumerator ScaleIn(){
 		for (float time = 0; time < ScaleTime; time += Time.deltaTime) {
-			mainPanel.transform.localScale = _scale * (0.5f + 0.5f * time / ScaleTime);
+			mainPanel.transform.localScale = _scale * (1.2f - 0.2f * time / ScaleTime);
 			yield return null;
 		}
 		mainPanel.transform.localScale = _scale;
