@@ -132,38 +132,38 @@ public static class GameScene {
 		product.bomb_square = bomb.transform;
 
 		// In game: moves, star limits, hp, and the top bar.
-		GameObject play = Hidden(Obj("game_play", null, 0, 0, -1));
+		GameObject play = Hidden(Obj("play", null, 0, 0, -1));
 		Panel("game_play", play, Text("steps", play, -9, 4, "0").gameObject, Text("star_2", play, -9, 3, "0").gameObject,
 			Text("star_1", play, -9, 2, "0").gameObject, Sprite("game_background", play, 0, 1, 0).gameObject, Sprite("hp", play, -9, 5, 15).gameObject);
 		Button(play, 7, 7, camera, "Go_restart").tag = "replay_button";
 		Button(play, 10, 7, camera, "Go_menu").tag = "menu_button";
 
-		GameObject step = Hidden(Obj("step_panel", null, 0, 0, -5));
+		GameObject step = Hidden(Obj("step", null, 0, 0, -5));
 		Panel("step_panel", step, Text("cost", step, 0, 1, "1").gameObject, Obj("step_title", step, 0, 3, 0), Text("diamonds", step, 0, 0, "0").gameObject);
 		Button(step, -2, -2, camera, "StepAdd");
 		Button(step, 2, -2, camera, "Go_dead");
 
-		GameObject over = Hidden(Obj("over_panel", null, 0, 0, -5));
+		GameObject over = Hidden(Obj("over", null, 0, 0, -5));
 		Panel("over_panel", over, Obj("over_title", over, 0, 3, 0), Obj("over_picture", over, 0, 2, 0), Obj("over_key", over, -1, 0, 0), Text("keys", over, 0, 0, "0").gameObject);
 		Button(over, -3, -2, camera, "Go_restart");
 		Button(over, 0, -2, camera, "Go_menu");
 		Button(over, 3, -2, camera, "UnlockThisLevel");
 
-		GameObject pass = Hidden(Obj("pass_panel", null, 0, 0, -5));
+		GameObject pass = Hidden(Obj("pass", null, 0, 0, -5));
 		Panel("pass_panel", pass, Button(pass, -3, -2, camera, "Go_menu"), Button(pass, 0, -2, camera, "Go_restart"), Button(pass, 3, -2, camera, "Go_pass"),
 			Hidden(Sprite("star1", pass, -2, 1, 0).gameObject), Hidden(Sprite("star2", pass, 0, 1, 0).gameObject), Hidden(Sprite("star3", pass, 2, 1, 0).gameObject));
 
-		GameObject help = Hidden(Obj("help_panel", null, 0, 0, -4));
+		GameObject help = Hidden(Obj("help", null, 0, 0, -4));
 		Panel("help_panel", help, Obj("help_background", help, 0, 0, 0), Sprite("help_page", help, 0, 0, 0).gameObject);
 		Button(help, 8, -5, camera, "R_Game");
 
-		GameObject story = Hidden(Obj("story_panel", null, 0, 0, -4));
+		GameObject story = Hidden(Obj("story", null, 0, 0, -4));
 		GameObject page = Obj("story_page1", story, 0, 0, 0);
 		Sprite("story_picture", page, 0, 0, 4);
 		Panel("story_panel", story, page, Hidden(Sprite("story_page2", story, 0, 0, 0).gameObject), Hidden(Sprite("story_page3", story, 0, 0, 0).gameObject),
 			Sprite("story_background", story, 0, 0, 0).gameObject);
 
-		GameObject end = Hidden(Obj("end_panel", null, 0, 0, -4));
+		GameObject end = Hidden(Obj("end", null, 0, 0, -4));
 		List<GameObject> ends = new List<GameObject> { Sprite("end_background", end, 0, 0, 0).gameObject, Obj("end_frame", end, 0, 0, 0), Sprite("end_title", end, 0, 5, 13).gameObject };
 		for (int i = 1; i <= 6; i++)
 			ends.Add(Hidden(Sprite("end_page" + i, end, 0, 0, 0).gameObject));
@@ -171,7 +171,7 @@ public static class GameScene {
 
 		// The level menu: a strip of parts, each with its level buttons. It comes before the panels that
 		// open over it, so that it reads a tap before their buttons close them.
-		GameObject menu = Hidden(Obj("game_menu", null, 0, 0, -1));
+		GameObject menu = Hidden(Obj("menu", null, 0, 0, -1));
 		GameObject strip = Obj("strip", menu, 0, 0, 0);
 		Panel("game_menu", menu, strip, Sprite("menu_background", menu, 0, 0, 0).gameObject);
 		MenuControl menuControl = menu.AddComponent<MenuControl>();
@@ -212,7 +212,7 @@ public static class GameScene {
 		shop.KeyNumber = Text("KeyNumber", Sprite("key_icon", bar, -3, 0, 0).gameObject, 1, 0, "0");
 		shop.DiamondNumber = Text("DiamondNumber", Sprite("diamond_icon", bar, 3, 0, 0).gameObject, 1, 0, "0");
 
-		GameObject shopPanel = Hidden(Obj("shop_panel", null, 0, 0, -6));
+		GameObject shopPanel = Hidden(Obj("shop", null, 0, 0, -6));
 		ShopControl shopControl = Panel("shop_panel", shopPanel).AddComponent<ShopControl>();
 		shopControl.Content01 = Hidden(Obj("keys_content", shopPanel, 0, 0, 0));
 		shopControl.Content02 = Obj("diamonds_content", shopPanel, 0, 0, 0);
@@ -228,7 +228,7 @@ public static class GameScene {
 		Hidden(shopControl.Hint.gameObject);
 		Button(shopPanel, 9, 5, shopPanel, "Hidepanel");
 
-		GameObject giftPanel = Hidden(Obj("gift_panel", null, 0, 0, -7));
+		GameObject giftPanel = Hidden(Obj("gift", null, 0, 0, -7));
 		GiftControl gift = Panel("gift_panel", giftPanel).AddComponent<GiftControl>();
 		gift.Title = Sprite("gift_title", giftPanel, 0, 4, 2);
 		gift.Keys = Text("gift_keys", giftPanel, -2, 1, "x1");
@@ -238,14 +238,14 @@ public static class GameScene {
 		Button(giftPanel, 6, 4, giftPanel, "Hide");
 		shop.GiftControl = gift;
 
-		GameObject lockPanel = Hidden(Obj("lock_panel", null, 0, 0, -5));
+		GameObject lockPanel = Hidden(Obj("lock", null, 0, 0, -5));
 		Panel("lock_panel", lockPanel, Text("lock_keys", lockPanel, 0, 1, "0").gameObject);
 		Button(lockPanel, -2, -2, camera, "Go_unlock");
 		Button(lockPanel, 2, -2, camera, "ChoseCanel");
 
 		// The start screen.
 		GameObject startScreen = Obj("start_screen", null, 0, 0, -3);
-		GameObject start = Hidden(Obj("start_panel", startScreen, 0, 0, 0));
+		GameObject start = Hidden(Obj("start", startScreen, 0, 0, 0));
 		Panel("start_panel", start, Obj("start_title", start, 0, 4, 0), Obj("start_picture", start, 0, 1, 0), Obj("start_frame", start, 0, 0, 0),
 			Sprite("start_background", start, 0, 0, 0).gameObject);
 		Button(start, 0, -2, camera, "Go_menu");
