@@ -157,6 +157,7 @@ public class Bomb_square : base_square_move {
 		this.transform.GetChild(0).GetComponent<tk2dSpriteAnimator>().Play("bomb_02");
 		yield return new WaitForSeconds(0.4f);
 		this.transform.GetChild(0).GetComponent<tk2dSpriteAnimator>().Play("bomb_01");
+		LevelProduct.Instance.DownObject.Remove (this.transform);
 		LevelProduct.Instance.recycle_bomb (this.transform);
 		GameEventManager.TriggeTrunDown ();
 
