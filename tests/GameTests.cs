@@ -100,24 +100,27 @@ public class GameTests : GameTest {
 
 	[Fact]
 	public void Job12_ABombBreaksMubanKillsPeopleAndBlocksFall(){
-		// Level 14: the bomb has a person left of it and a zombie above, the iron over the person falls.
-		Level(14);
-		TapAt(new Vector3(-0.75f, -2.25f, 0));
+		// Level 16: the bomb has a zombie above it and a person below it.
+		Level(16);
+		TapAt(new Vector3(0.75f, -0.75f, 0));
 		Assert.Equal("bomb", Sound.clip.name);
 		Wait(1.5f);
 		Assert.Empty(Blocks("Bomb"));
 		Assert.Empty(Blocks("Npc"));
 		Assert.Empty(Blocks("Zombiz"));
-		Assert.Equal(Cells("-2.25,-2.25"), Blocks("Iron"));
 		Assert.True(Shown("over_panel"));
-		Assert.Equal("5", Text("steps"));
-		Level(13);
-		string[] win = Taps(13, "win");
-		int muban = Blocks("Muban").Count;
+		Assert.Equal(Data(16).star_1 + "", Text("steps"));
+		// Level 17: after a turn the bomb breaks the muban under the zombie, which falls.
+		Level(17);
+		string[] win = Taps(17, "win");
 		Moves(win[0]);
+		int muban = Blocks("Muban").Count;
+		List<string> zombie = Blocks("Zombiz");
+		Moves(win[1]);
 		Assert.Equal(muban - 1, Blocks("Muban").Count);
 		Assert.Empty(Blocks("Bomb"));
-		Moves(win[1]);
+		Assert.NotEqual(zombie, Blocks("Zombiz"));
+		Moves(win[2], win[3]);
 		Assert.True(Shown("pass_panel"));
 	}
 

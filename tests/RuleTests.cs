@@ -127,10 +127,10 @@ public class RuleTests : GameTest {
 
 	[Fact]
 	public void ABombSetsOffTheBombBesideItAndTheBoardTurnsOn(){
-		// Level 13: the bomb at (-0.75,0.75) sets off the one at (0.75,0.75); the next turn then wins.
-		Level(13);
+		// Level 14: the bomb at (-0.75,0.75) sets off the one at (0.75,0.75); the next turn then wins.
+		Level(14);
 		Assert.Equal(Cells("-0.75,0.75", "0.75,0.75"), Blocks("Bomb"));
-		Moves(Taps(13, "win")[0]);
+		Moves(Taps(14, "win")[0]);
 		Assert.Empty(Blocks("Bomb"));
 		Moves("right");
 		Assert.True(Shown("pass_panel"));
