@@ -101,7 +101,7 @@ public static class GameScene {
 		music.Sound = music.gameObject.AddComponent<AudioSource>();
 
 		// The board and its pools.
-		GameObject board = Panel("gaming_panel", Obj("board", null, 0, 0, 0));
+		Panel("gaming_panel", Obj("board", null, 0, 0, 0));
 		Obj("all_squares", null, 0, 0, 0).tag = "all_squares";
 		GameObject catcher = Obj("catcher", null, 0, -30, 0);
 		catcher.layer = 10;

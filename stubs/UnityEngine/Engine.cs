@@ -129,7 +129,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return Player.Step; } }
-		public static float time { get { return (float)Player.time; } }
 		public static float realtimeSinceStartup { get { return (float)Player.time; } }
 	}
 
@@ -149,7 +148,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(ReferenceEquals(message, null) ? "Null" : message.ToString()); }
-		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		/// <summary>Debug lines are drawn only in the editor's scene view.</summary>
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 	}
