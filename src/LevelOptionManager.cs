@@ -84,12 +84,12 @@ public class LevelOptionManager : MonoBehaviour
             float scl = Mathf.Lerp(startScale, endScale, t);
             
             scale = defaultScale * scl;
-            transform.localScale = scale;
+            _targetObject.transform.localScale = scale;
             
             yield return 0;
         }
         
-        transform.localScale = defaultScale * endScale;
+        _targetObject.transform.localScale = defaultScale * endScale;
     }
 
     IEnumerator coHandleButtonPress(int fingerId, int levels)
@@ -98,12 +98,15 @@ public class LevelOptionManager : MonoBehaviour
         _buttonDown = true;
         bool buttonPressed = true;
 
-        Vector3 defaultScale = ChildObjs[levels].transform.localScale;
+        _targetObject = ChildObjs[levels];
+        Vector3 defaultScale = _targetObject.transform.localScale;
 
         if (TargetScale != 1)
         { // scale down
             yield return StartCoroutine(coScale(defaultScale, 1, TargetScale));
+            yield return StartCoroutine(coScale(defaultScale, TargetScale, 1));
         }   
+        _buttonDown = false;
     }
 
 	// Update is called once per frame

@@ -121,6 +121,7 @@ public class LoadXml : MonoBehaviour {
 				i=4;
 				break;
 			default:
+				i=0;
 				break;
 			}
 			_temdata.type=i;

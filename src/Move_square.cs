@@ -40,7 +40,7 @@ public class Move_square : base_square_move {
 		
 	}
 	
-	public void GameMenu() {
+	public override void GameMenu() {
 		LevelProduct.Instance.recycle_iron(this.transform);
 	}
 }

@@ -19,6 +19,7 @@ public class Muban_square : MonoBehaviour {
 		GameEventManager.GamePass-=new GameEventManager.GameEvent(GamePass);
 		GameEventManager.GameStart-=new GameEventManager.GameEvent (GameStart);
 		GameEventManager.GameMenu-=new GameEventManager.GameEvent(GameMenu);
+		GameEventManager.Bomb-=new GameEventManager.GameEvent(bombed);
 	}
 
 

@@ -10,7 +10,7 @@ public class MusicControl : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = (FindObjectOfType(typeof(Music_control)) as MusicControl) ??
+                _instance = (FindObjectOfType(typeof(MusicControl)) as MusicControl) ??
                             new GameObject("BackgroundMusicController").AddComponent<MusicControl>();
 
             }

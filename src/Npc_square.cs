@@ -146,7 +146,7 @@ public class Npc_square : base_square_move {
 	}
 
 
-	public void GameMenu() {
+	public override void GameMenu() {
 		LevelProduct.Instance.recycle_npc (this.transform);
 	}
 }

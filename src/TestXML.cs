@@ -80,7 +80,7 @@ public class TestXML : MonoBehaviour
 	
 	void Awake()
 	{
-		_FileLocation = Application.dataPath;
+		_FileLocation = Application.persistentDataPath;
 	}
 
 	void Start()
@@ -178,7 +178,7 @@ public class TestXML : MonoBehaviour
 		{
 			GUI.Label(new Rect(170,223,100,50),myData[2]._iUser.Ceshi1+string.Empty);
 
-			GUI.Label(new Rect(470,382,100,50),myData[2]._iUser.Ceshi4 + string.Empty);
+			GUI.Label(new Rect(470,382,100,50),string.Join(",",System.Array.ConvertAll(myData[2]._iUser.Ceshi4,row => string.Join(" ",System.Array.ConvertAll(row,n => n.ToString())))));
 		}
 	}
 

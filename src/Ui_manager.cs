@@ -312,7 +312,7 @@ public class Ui_manager : MonoBehaviour {
 			Initsize();
 		}
 
-		if(Input.GetKey("escape"))
+		if(Input.GetKeyUp(KeyCode.Escape))
 		{
 			if(_gamePlay.mainPanel.activeSelf)
 			{

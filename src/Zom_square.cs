@@ -120,7 +120,7 @@ public class Zom_square : base_square_move {
 		GameEventManager.Bomb-=new GameEventManager.GameEvent(bombed);
 		
 	}
-	public void GameMenu() {
+	public override void GameMenu() {
 		LevelProduct.Instance.recycle_zom (this.transform);
 	}
 }

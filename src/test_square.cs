@@ -41,6 +41,9 @@ public class test_square : MonoBehaviour {
         GameEventManager.GameOver -= GameOver;
         GameEventManager.GamePass -= GamePass;
         GameEventManager.GameStart -= GameStart;
+
+        GameEventManager.TrunRound -= TrunRound;
+        GameEventManager.TrunOver -= TrunOver;
     }
 
 
@@ -58,9 +61,9 @@ public class test_square : MonoBehaviour {
         check_ray = new Ray(transform.position, UnityEngine.Vector3.down);
         hits = Physics.RaycastAll(check_ray, 1000.0f);
 
-        int i = 1;
+        int i = 0;
         int j = 1;
-        float max_Y = hits[0].point.y;
+        float max_Y = 0;
         float start_Y = transform.position.y;
  
 

@@ -110,7 +110,7 @@ public abstract class GameTest : IDisposable {
 		return list;
 	}
 
-	static string LevelFile(int level){ return Path.Combine(Application.dataPath, "Resources", "LevelXml", "level" + level + ".xml"); }
+	protected static string LevelFile(int level){ return Path.Combine(Application.dataPath, "Resources", "LevelXml", "level" + level + ".xml"); }
 
 	/// <summary>A level as its file holds it.</summary>
 	protected static LevelData Data(int level){

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -37,6 +38,13 @@ public class GameTests : GameTest {
 		Assert.Equal(3, Sprite("help_page"));
 		Player.Tap(300, 300);
 		Assert.False(Shown("help_panel"));
+		// A cell of type 0 is empty: the block placed before it stays on its own cell.
+		File.WriteAllText(LevelFile(0), "<LevelData><objs><basic_square><x>0.75</x><y>0.75</y><type>0</type></basic_square><basic_square><x>-0.75</x><y>-5.25</y><type>1</type></basic_square></objs><star_2>1</star_2><star_1>2</star_1></LevelData>");
+		Ui_manager.Level = 0;
+		Camera.main.SendMessage("Go_game");
+		File.Delete(LevelFile(0));
+		Wait(0.6f);
+		Assert.Equal(Cells("-0.75,-5.25"), Blocks("Square"));
 	}
 
 	[Fact]
@@ -229,14 +237,15 @@ public class GameTests : GameTest {
 		Assert.False(Shown("game_play"));
 		Assert.Empty(Blocks("Square"));
 		Tap("level3", 1.2f);
-		Key();
+		// Held over several frames, escape goes to the menu once.
+		Key(0.1f);
 		Assert.True(Shown("game_menu"));
 		Assert.False(Player.Quitted);
-		Key();
+		Key(Player.Step);
 		Assert.True(Player.Quitted);
 	}
 
-	static void Key(){ Player.Key("escape"); Wait(0.2f); }
+	static void Key(float seconds){ Player.Key("escape", seconds); Wait(0.2f); }
 
 	[Fact]
 	public void Job17_Level31AfterLevel30PlaysTheEndingThenTheMenu(){

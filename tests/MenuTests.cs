@@ -225,7 +225,7 @@ public class MenuTests : GameTest {
 
 	[Fact]
 	public void Job22_TestXmlWritesItsFileAndLoadShowsIt(){
-		string file = Path.Combine(Application.dataPath, "CeshiData.xml");
+		string file = Path.Combine(Application.persistentDataPath, "CeshiData.xml");
 		File.Delete(file);
 		GameScene.Load(true);
 		Assert.Equal(10, File.ReadAllLines(file).Length);

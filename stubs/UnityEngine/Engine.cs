@@ -142,6 +142,8 @@ namespace UnityEngine
 	{
 		/// <summary>The Assets folder copied beside the program.</summary>
 		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Assets"); } }
+		/// <summary>The writable folder for the player's data: the working directory.</summary>
+		public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
 		public static void Quit() { Debug.Log("Application.Quit"); Player.quit = true; }
 	}
 

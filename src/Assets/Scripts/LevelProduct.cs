@@ -345,7 +345,7 @@ namespace Assets.Scripts
 		{
 			switch(square.type)
 			{
-			case 0:break;
+			case 0:temp = null;break;
 			case 1:
 				temp = normal_squares.Dequeue();
 				break;
