@@ -11,7 +11,7 @@ public class GamingControl : MonoBehaviour {
 	public static gamemode game_mode;
 	public static Help Helping;
 	PanelMannger main_panel;
-	public static bool ifdead;
+	public static bool ifalive;
 
 	void OnEnable()
 	{
@@ -38,7 +38,7 @@ public class GamingControl : MonoBehaviour {
 	void Start () {
 		rotation = 0;
 		able = true;
-		ifdead = false;
+		ifalive = false;
 		ifwin = false;
 		game_mode = gamemode.gaming;
 		Helping = Help.NoHelp;
@@ -51,12 +51,12 @@ public class GamingControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Taps count only below world y 6, with no help shown and ifdead true, which GameStart and
+	/// Taps count only below world y 6, with no help shown and ifalive true, which GameStart and
 	/// step_add set and GameOver and the step panel clear.
 	/// </summary>
 	private void Turnround(){
 		if (Input.GetMouseButtonDown(0)){
-			if (Camera.main.ScreenToWorldPoint (Input.mousePosition).y<6 && Helping == Help.NoHelp && ifdead) {
+			if (Camera.main.ScreenToWorldPoint (Input.mousePosition).y<6 && Helping == Help.NoHelp && ifalive) {
 				// The left half turns +90 on z and the right half turns -90; after one branch
 				// runs, able is false, so the other branch does nothing on the same tap.
 				if (Camera.main.ScreenToWorldPoint (Input.mousePosition).x < 0f || Input.GetKeyUp (KeyCode.A)) {
@@ -132,7 +132,7 @@ public class GamingControl : MonoBehaviour {
 	public void GameStart()
 	{
 		ifwin = false;
-		ifdead = true;
+		ifalive = true;
 		rotation = 0;
 	}
 	public void GamePass()
@@ -145,7 +145,7 @@ public class GamingControl : MonoBehaviour {
 	{
 		able = false;
 		rotation = 0;
-		ifdead = false;
+		ifalive = false;
 	}
 	public void GameWin()
 	{

@@ -71,7 +71,7 @@ public class Npc_square : base_square_move {
 		}
 	}
 	void player_dead(){
-        GamingControl.ifdead = false;
+        GamingControl.ifalive = false;
         GamingControl.able = false;
 		color = sprite.color;
 		color.a=0.7f;

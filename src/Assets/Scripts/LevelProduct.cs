@@ -166,7 +166,7 @@ namespace Assets.Scripts
 		/// <summary>
 		/// Swaps the eaten person for a pooled zombie at the same spot. Recycling first is harmless
 		/// because reparenting keeps world position. The level passes only when the last person is
-		/// eaten while ifdead is true.
+		/// eaten while ifalive is true.
 		/// </summary>
 		public void Eat_Npc(Transform obj){
 			int NpcCount = NpcObject.Count;
@@ -183,7 +183,7 @@ namespace Assets.Scripts
 				// Calls Start directly so a reused zombie reinitialises on each spawn.
 				temp.GetComponent<Zom_square>().Start();
 				NpcCount-=1;
-				if (GamingControl.ifdead){
+				if (GamingControl.ifalive){
 					if (NpcCount==0){
 						GamingControl.able = false;
 						GameEventManager.TriggerGamePass();
@@ -252,7 +252,7 @@ namespace Assets.Scripts
 				.childObjs[0].GetComponent<tk2dTextMesh>().text = cost+"";
 			addtimes +=1;
 			// Blocks turning while the panel is open; a successful step_add restores it.
-			GamingControl.ifdead = false;
+			GamingControl.ifalive = false;
 		}
 
 		public void step_add(){
@@ -261,7 +261,7 @@ namespace Assets.Scripts
 				stepShowNum+= 5;
 				steps.text = stepShowNum+"";
 				PanelMannger.GetPanelManager("step_panel").mainPanel.SetActive(false);
-				GamingControl.ifdead = true;
+				GamingControl.ifalive = true;
 			}else{
 				Debug.Log("宝石不足");
 				PanelMannger.GetPanelManager("shop_panel").Excute();
