@@ -102,39 +102,39 @@ public class Bomb_square : base_square_move {
 			}
 		}
 
-		RaycastHit hit_left_up;
-		if(Physics.Raycast(ray_left_down,out hit_left_up))
-		{
-			if(Mathf.Abs((ray_down.origin-hit_left_up.point).y)<2f)
-			{
-				hits[4]=hit_left_up;
-			}
-		}
-
-		RaycastHit hit_right_up;
-		if(Physics.Raycast(ray_right_down,out hit_right_up))
-		{
-			if(Mathf.Abs((ray_down.origin-hit_right_up.point).y)<2f)
-			{
-				hits[5]=hit_right_up;
-			}
-		}
-
 		RaycastHit hit_left_down;
-		if(Physics.Raycast(ray_left_up,out hit_left_down))
+		if(Physics.Raycast(ray_left_down,out hit_left_down))
 		{
 			if(Mathf.Abs((ray_down.origin-hit_left_down.point).y)<2f)
 			{
-				hits[6]=hit_left_down;
+				hits[4]=hit_left_down;
 			}
 		}
 
 		RaycastHit hit_right_down;
-		if(Physics.Raycast(ray_right_up,out hit_right_down))
+		if(Physics.Raycast(ray_right_down,out hit_right_down))
 		{
 			if(Mathf.Abs((ray_down.origin-hit_right_down.point).y)<2f)
 			{
-				hits[7]=hit_right_down;
+				hits[5]=hit_right_down;
+			}
+		}
+
+		RaycastHit hit_left_up;
+		if(Physics.Raycast(ray_left_up,out hit_left_up))
+		{
+			if(Mathf.Abs((ray_down.origin-hit_left_up.point).y)<2f)
+			{
+				hits[6]=hit_left_up;
+			}
+		}
+
+		RaycastHit hit_right_up;
+		if(Physics.Raycast(ray_right_up,out hit_right_up))
+		{
+			if(Mathf.Abs((ray_down.origin-hit_right_up.point).y)<2f)
+			{
+				hits[7]=hit_right_up;
 			}
 		}
 
