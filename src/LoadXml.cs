@@ -74,7 +74,7 @@ public class LoadXml : MonoBehaviour {
 		return value;
 	}
 
-	IEnumerator Quaqua() {
+	IEnumerator SnapToGrid() {
 		int length = this._allObjs.childCount-1;
 		while (length>=0) {
 			this._tempV.x = this.accurate_value(this._allObjs.GetChild(length).localPosition.x);

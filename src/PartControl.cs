@@ -142,10 +142,10 @@ public class PartControl : MonoBehaviour {
 		}
 	}
 	public void GameStart(){
-		Revey ();
+		Revert ();
 	}
 
-	void Revey(){
+	void Revert(){
 		IfChosen = false;
 		_able = true;
 		if (!Picture.active) {
