@@ -18,7 +18,7 @@ namespace Assets.Scripts
 				if (instance == null) { 
 					instance = FindObjectOfType (typeof(LevelProduct)) as LevelProduct;
 					if (instance == null)
-						instance = new GameObject ("BackgroundMusicController").AddComponent<LevelProduct> ();
+						instance = new GameObject ("LevelProduct").AddComponent<LevelProduct> ();
 				}
 				return instance;
 			} 
