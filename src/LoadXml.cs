@@ -34,8 +34,7 @@ public class LoadXml : MonoBehaviour {
 
 		_fileName="level"+num;
 		TextAsset TX_text = Resources.Load ("LevelXml/"+_fileName) as TextAsset;
-		string _data=TX_text.text;
-		_tempsquares = DeserializeObject (_data) as LevelData;
+		_tempsquares = DeserializeObject (TX_text.text) as LevelData;
 
 		return _tempsquares;
 	}
@@ -135,15 +134,13 @@ public class LoadXml : MonoBehaviour {
 	static string UTF8ByteArrayToString(byte[] characters) { 
 		
 		UTF8Encoding encoding = new UTF8Encoding(); 
-		string constructedString = encoding.GetString(characters); 
-		return (constructedString); 
+		return encoding.GetString(characters); 
 	} 
 	
 	static byte[] StringToUTF8ByteArray(string pXmlString) { 
 	
 		UTF8Encoding encoding = new UTF8Encoding(); 
-		byte[] byteArray = encoding.GetBytes(pXmlString); 
-		return byteArray; 
+		return encoding.GetBytes(pXmlString); 
 	} 
 	
 	static string SerializeObject(object pObject) { 
@@ -153,7 +150,6 @@ public class LoadXml : MonoBehaviour {
 		XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8); 
  
 		xs.Serialize(xmlTextWriter, pObject); 
-		memoryStream = (MemoryStream)xmlTextWriter.BaseStream; 
 		return UTF8ByteArrayToString(memoryStream.ToArray()); 
  
 		
@@ -163,7 +159,6 @@ public class LoadXml : MonoBehaviour {
 		
 		XmlSerializer xs = new XmlSerializer(typeof(LevelData)); 
 		MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(pXmlizedString)); 
-		XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8); 
  
 		return xs.Deserialize(memoryStream); 
  

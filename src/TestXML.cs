@@ -190,9 +190,7 @@ public class TestXML : MonoBehaviour
 		
 		UTF8Encoding encoding = new UTF8Encoding();
 		
-		string constructedString = encoding.GetString(characters);
-		
-		return (constructedString);
+		return encoding.GetString(characters);
 		
 	}
 
@@ -204,9 +202,7 @@ public class TestXML : MonoBehaviour
 		
 		UTF8Encoding encoding = new UTF8Encoding();
 		
-		byte[] byteArray = encoding.GetBytes(pXmlString);
-		
-		return byteArray;
+		return encoding.GetBytes(pXmlString);
 		
 	}
 	
@@ -215,8 +211,6 @@ public class TestXML : MonoBehaviour
 	/// </summary>
 	private string SerializeObject(object pObject)
 	{
-		//指定序列化为字符串
-		string XmlizedString = null;
 		//开辟可写的内存空间
 		MemoryStream memoryStream = new MemoryStream();
 		XmlSerializer xs = new XmlSerializer(typeof(UserData));
@@ -224,12 +218,9 @@ public class TestXML : MonoBehaviour
 		//	将当然其中的数据要写入到流之后再读出来
 		XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream,Encoding.UTF8);
 		xs.Serialize(xmlTextWriter, pObject);
-		memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
-		
-		XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
 		
 		//	将读出的string类型的XML格式的数据返回
-		return XmlizedString;
+		return UTF8ByteArrayToString(memoryStream.ToArray());
 	}
 	
 	/// <summary>
@@ -242,8 +233,6 @@ public class TestXML : MonoBehaviour
 		XmlSerializer xs = new XmlSerializer(typeof(UserData));
 		//	新开辟内存空间
 		MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(pXmlizedString));
-			
-		XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);		
 	
 		//	将string类型的XML数据转化成UserData类的对象
 		return xs.Deserialize(memoryStream);
