@@ -26,7 +26,6 @@ public abstract class base_square_move : MonoBehaviour
     protected tk2dSpriteAnimator Anim;
     protected bool Ifanim;
     protected square_state States;
-    private static Dictionary<string, int> cd;
 
 
     public square_state SquareState

@@ -408,7 +408,6 @@ namespace Assets.Scripts
 				}
 			}
 		}
-		static Dictionary<string,int> ca;
 
 	}
 }
