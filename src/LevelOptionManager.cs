@@ -96,7 +96,6 @@ public class LevelOptionManager : MonoBehaviour
     {
         // to prevent this button from reacting to multitouch
         _buttonDown = true;
-        bool buttonPressed = true;
 
         _targetObject = ChildObjs[levels];
         Vector3 defaultScale = _targetObject.transform.localScale;

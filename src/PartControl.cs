@@ -106,7 +106,6 @@ public class PartControl : MonoBehaviour {
 		
 		_tempV = transform.localScale;
 		tk2dSprite sprit = Picture.GetComponent<tk2dSprite> ();
-		tk2dTextMesh textmesh = Title.GetComponent<tk2dTextMesh> ();
 		
 
 		color = sprit.color;
