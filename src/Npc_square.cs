@@ -114,7 +114,7 @@ public class Npc_square : base_square_move {
 		
 	}
 	
-	void check_zom(){
+	void check_killer(){
 		hits=check_eating();
         if (GamingControl.ifwin) {
             return;
@@ -134,7 +134,7 @@ public class Npc_square : base_square_move {
 	}
 	public override void TrunOver()
 	{
-		check_zom();
+		check_killer();
 	}
 	public void bombed() {
 		transform.GetChild(0).gameObject.SetActive(true);
