@@ -1,13 +1,13 @@
 using UnityEngine;
 
 public class ColorFade : MonoBehaviour {
-	tk2dTextMesh _sprite;
+	tk2dTextMesh _textMesh;
 	bool _able;
 	bool _turnA;
 	Color _ctemp;
 	void Awake () {
-		_sprite = GetComponent<tk2dTextMesh>();
-		_ctemp = _sprite.color;
+		_textMesh = GetComponent<tk2dTextMesh>();
+		_ctemp = _textMesh.color;
 		_able = true;
 	}
 	/// <summary>
@@ -16,17 +16,17 @@ public class ColorFade : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		if (_able){
-		if (_sprite.color.a>0.3f && _turnA){
-			_ctemp.a = _sprite.color.a;
+		if (_textMesh.color.a>0.3f && _turnA){
+			_ctemp.a = _textMesh.color.a;
 			_ctemp.a-=0.02f;
-			_sprite.color = _ctemp;
+			_textMesh.color = _ctemp;
 		}else{
 			_turnA = false;
 		}
-		if (_sprite.color.a<0.99f && !_turnA){
-			_ctemp.a = _sprite.color.a;
+		if (_textMesh.color.a<0.99f && !_turnA){
+			_ctemp.a = _textMesh.color.a;
 			_ctemp.a+=0.02f;
-			_sprite.color = _ctemp;
+			_textMesh.color = _ctemp;
 		}else{
 			_turnA = true;
 		}
